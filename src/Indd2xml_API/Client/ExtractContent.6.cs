@@ -1,0 +1,6 @@
+namespace Indd2xml_API.Client
+{
+  public partial class ExtractContent
+  {
+  }
+}
