@@ -10,7 +10,7 @@ namespace InDesign
     /// the GUID only has to match the host's type library for type equivalence; renaming a member
     /// here changes nothing at runtime, but changing a DispId silently binds to a different member.
     /// </summary>
-    [ComImport, DefaultMember("Name"), Guid("2AEDEE08-3B9C-43A1-8D17-E51098755F02"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, DefaultMember("Name"), Guid("2AEDEE08-3B9C-43A1-8D17-E51098755F02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Cell
     {
         /// <summary>
@@ -159,7 +159,7 @@ namespace InDesign
     /// Collection wrappers expose Count, a default indexer and IEnumerable; foreach goes through
     /// the enumerator the host hands back, while the indexer goes through DispId 0.
     /// </summary>
-    [ComImport, Guid("32123964-F287-47F8-A447-F291E6C4E2C8"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("32123964-F287-47F8-A447-F291E6C4E2C8"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Cells : IEnumerable
     {
         int Count
@@ -184,7 +184,7 @@ namespace InDesign
     /// Contents is a VARIANT, so a character may come back as a string or as another value that the
     /// caller has to check for before treating it as text.
     /// </summary>
-    [ComImport, Guid("EE964064-06C6-11D2-AAC9-00C04FA349C7"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("EE964064-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Character
     {
         object Contents
@@ -202,7 +202,7 @@ namespace InDesign
     /// DefaultMember("Name") together with DispId 0 makes Name the default property, so a
     /// late-bound read of the object with no member name gets the style name.
     /// </summary>
-    [ComImport, DefaultMember("Name"), Guid("496F0BE5-7834-11D2-AAF0-00C04FA37726"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport, DefaultMember("Name"), Guid("496F0BE5-7834-11D2-AAF0-00C04FA37726"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface CharacterStyle
     {
         string Name
@@ -216,7 +216,7 @@ namespace InDesign
         }
     }
 
-    [ComImport, Guid("EE964076-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport, Guid("EE964076-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Characters : IEnumerable
     {
         int Count
@@ -225,7 +225,7 @@ namespace InDesign
             get;
         }
 
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index]
         {
             [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
@@ -242,14 +242,14 @@ namespace InDesign
         object FirstItem();
         [DispId(1818325876), MethodImpl(MethodImplOptions.PreserveSig)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object LastItem();
+        dynamic LastItem();
     }
 
     /// <summary>
     /// Document shares DispIds with other interfaces, FilePath for example; that is expected,
     /// because the ids are scoped to each IDispatch and never clash across interfaces.
     /// </summary>
-    [ComImport, TypeIdentifier, Guid("1A5E8DB4-3443-11D1-803C-0060B03C02E4"), DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("1A5E8DB4-3443-11D1-803C-0060B03C02E4"), DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Document
     {
         DocumentPreference DocumentPreferences
@@ -355,7 +355,7 @@ namespace InDesign
     /// <summary>
     /// PageHeight and PageWidth are VARIANTs; compare them only after converting them to a number.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, Guid("EE964063-06C6-11D2-AAC9-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964063-06C6-11D2-AAC9-00C04FA349C7")]
     public interface DocumentPreference
     {
         object PageHeight
@@ -379,7 +379,7 @@ namespace InDesign
         }
     }
 
-    [ComImport, DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("758A3D29-A294-4E59-AFE8-05F8F4E0F130"), TypeIdentifier]
+    [ComImport, DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("758A3D29-A294-4E59-AFE8-05F8F4E0F130")]
     public interface Font
     {
         string FontFamily
@@ -397,7 +397,7 @@ namespace InDesign
         }
     }
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964062-06C6-11D2-AAC9-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964062-06C6-11D2-AAC9-00C04FA349C7")]
     public interface Groups : IEnumerable
     {
         int Count
@@ -414,7 +414,7 @@ namespace InDesign
         }
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964069-06C6-11D2-AAC9-00C04FA349C7"), TypeIdentifier]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE964069-06C6-11D2-AAC9-00C04FA349C7")]
     public interface GuidePreference
     {
         bool GuidesLocked
@@ -427,7 +427,7 @@ namespace InDesign
         }
     }
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96406A-06C6-11D2-AAC9-00C04FA349C7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96406A-06C6-11D2-AAC9-00C04FA349C7")]
     public interface Lines : IEnumerable
     {
         int Count
@@ -444,7 +444,7 @@ namespace InDesign
         }
     }
 
-    [ComImport, DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, Guid("77617589-D3DE-11D1-AAA6-00C04FA349C7")]
+    [ComImport, DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("77617589-D3DE-11D1-AAA6-00C04FA349C7")]
     public interface Link
     {
         string Name
@@ -466,7 +466,7 @@ namespace InDesign
         }
     }
 
-    [ComImport, TypeIdentifier, Guid("EE964073-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("EE964073-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface MarginPreference
     {
         object Top
@@ -513,7 +513,7 @@ namespace InDesign
         /// ColumnsPositions is a VARIANT that usually holds an array; unpack it as an object array
         /// before reading its elements as numbers.
         /// </summary>
-        object ColumnsPositions
+        dynamic ColumnsPositions
         {
             [DispId(1668312947), MethodImpl(MethodImplOptions.PreserveSig)]
             [return: MarshalAs(UnmanagedType.Struct)]

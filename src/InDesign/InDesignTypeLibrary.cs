@@ -5,11 +5,9 @@ namespace InDesign {
     using System.Security;
 
     /// <summary>
-    /// TypeIdentifier makes the runtime treat this enum as equivalent to the application's type
-    /// library type, so the scope GUID and the qualified name must match it exactly. Every value in
-    /// this file is sent to the application as is and must equal the library's constant.
+    /// Every value in this file is sent to the application as is and must equal the library's
+    /// constant.
     /// </summary>
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idCapitalization")]
     public enum idCapitalization {
         /// <summary>
         /// idNormal has the same value here and in idPosition, so a value alone does not show which
@@ -21,14 +19,12 @@ namespace InDesign {
         idSmallCaps = 1936548720,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idContentType")]
     public enum idContentType {
         idGraphicType = 1735553140,
         idTextType = 1952412773,
         idUnassigned = 1970168179,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idJustification")]
     public enum idJustification {
         idAwayFromBindingSide = 1633772147,
         idCenterAlign = 1667591796,
@@ -41,7 +37,6 @@ namespace InDesign {
         idToBindingSide = 1630691955,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idMeasurementUnits")]
     public enum idMeasurementUnits {
         idAgates = 2051106676,
         idAmericanPoints = 1514238068,
@@ -61,7 +56,6 @@ namespace InDesign {
         idU = 2051691808,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idNestedStyleDelimiters")]
     public enum idNestedStyleDelimiters {
         idAnyCharacter = 1380541539,
         idAnyWord = 1380541559,
@@ -82,7 +76,6 @@ namespace InDesign {
         idTabs = 1380541556,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idPosition")]
     public enum idPosition {
         idNormal = 1852797549,
         idOTDenominator = 1884247140,
@@ -93,14 +86,12 @@ namespace InDesign {
         idSuperscript = 1936749411,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idRulerOrigin")]
     public enum idRulerOrigin {
         idPageOrigin = 1380143215,
         idSpineOrigin = 1380143984,
         idSpreadOrigin = 1380143983,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idSpecialCharacters")]
     public enum idSpecialCharacters {
         idArabicComma = 1396798051,
         idArabicKashida = 1396798059,
@@ -168,7 +159,6 @@ namespace InDesign {
         idZeroWidthNonjoiner = 1397780074,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idUIColors")]
     public enum idUIColors {
         idBlack = 1765960811,
         idBlue = 1765960821,
@@ -209,14 +199,12 @@ namespace InDesign {
         idYellow = 1767468151,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idUserInteractionLevels")]
     public enum idUserInteractionLevels {
         idInteractWithAlerts = 1699311170,
         idInteractWithAll = 1699311169,
         idNeverInteract = 1699640946,
     }
 
-    [TypeIdentifier("0eae2841-eabd-4550-bc0b-2c5097031493", "InDesign.idVerticalJustification")]
     public enum idVerticalJustification {
         idBottomAlign = 1651471469,
         idCenterAlign = 1667591796,

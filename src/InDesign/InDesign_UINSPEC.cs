@@ -11,7 +11,7 @@ namespace InDesign
 	/// by this Guid, so the Guid must stay exactly as it is. Calls go through IDispatch, so each
 	/// member is reached by its DispId, not by its position in the declaration.
 	/// </summary>
-	[TypeIdentifier, Guid("9D630202-57E3-4DC6-8400-FA4FF179CA76"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[Guid("9D630202-57E3-4DC6-8400-FA4FF179CA76"), ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface NestedStyle
 	{
 		/// <summary>
@@ -67,7 +67,7 @@ namespace InDesign
 	/// Enumerating this with foreach goes through the COM enumerator that the runtime maps onto
 	/// IEnumerable. Items come back as untyped dispatch objects and must be cast to NestedStyle.
 	/// </summary>
-	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("7D9500F2-779A-48AE-8C40-EAA7EA27EEDB"), TypeIdentifier]
+	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("7D9500F2-779A-48AE-8C40-EAA7EA27EEDB")]
 	public interface NestedStyles : IEnumerable
 	{
 		int Count
@@ -88,7 +88,7 @@ namespace InDesign
 		}
 	}
 
-	[Guid("CF550CEA-6B35-47B3-9149-5819BF3E7F35"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComImport]
+	[Guid("CF550CEA-6B35-47B3-9149-5819BF3E7F35"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComImport]
 	public interface Objects : IEnumerable
 	{
 		int Count
@@ -109,7 +109,7 @@ namespace InDesign
 	/// Page ids and indexes come from the application. Index is a position that can change as pages
 	/// move, while Id identifies the page itself.
 	/// </summary>
-	[ComImport, DefaultMember("Name"), TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("49173ED6-8B86-11D1-8065-0060B03C02E4")]
+	[ComImport, DefaultMember("Name"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("49173ED6-8B86-11D1-8065-0060B03C02E4")]
 	public interface Page
 	{
 		/// <summary>
@@ -133,7 +133,7 @@ namespace InDesign
 		/// Settable through a VARIANT. The value passed must be something the application accepts
 		/// as a master, or the call fails on the COM side.
 		/// </summary>
-		object AppliedMaster
+		dynamic AppliedMaster
 		{
 			[MethodImpl(MethodImplOptions.PreserveSig), DispId(1886216563)]
 			[return: MarshalAs(UnmanagedType.Struct)]
@@ -161,7 +161,7 @@ namespace InDesign
 		}
 	}
 
-	[TypeIdentifier, ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("D7D2C131-D321-11D1-AAA2-00C04FA349C7")]
+	[ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("D7D2C131-D321-11D1-AAA2-00C04FA349C7")]
 	public interface PageItems : IEnumerable
 	{
 		int Count
@@ -178,7 +178,7 @@ namespace InDesign
 		}
 	}
 
-	[TypeIdentifier, ComImport, Guid("49173ED7-8B86-11D1-8065-0060B03C02E4"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+	[ComImport, Guid("49173ED7-8B86-11D1-8065-0060B03C02E4"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface Pages : IEnumerable
 	{
 		int Count
@@ -187,7 +187,7 @@ namespace InDesign
 			get;
 		}
 
-		object this[[MarshalAs(UnmanagedType.Struct), In] object Index]
+		dynamic this[[MarshalAs(UnmanagedType.Struct), In] object Index]
 		{
 			[MethodImpl(MethodImplOptions.PreserveSig), DispId(0)]
 			[return: MarshalAs(UnmanagedType.IDispatch)]
@@ -207,7 +207,7 @@ namespace InDesign
 		object LastItem();
 	}
 
-	[ComImport, Guid("EE96407B-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+	[ComImport, Guid("EE96407B-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface Paragraph
 	{
 		/// <summary>
@@ -241,7 +241,7 @@ namespace InDesign
 	/// <summary>
 	/// The DispId(0) Name below is the default member, matching DefaultMember("Name").
 	/// </summary>
-	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("496F0BE1-7834-11D2-AAF0-00C04FA37726"), DefaultMember("Name"), TypeIdentifier, ComImport]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("496F0BE1-7834-11D2-AAF0-00C04FA37726"), DefaultMember("Name"), ComImport]
 	public interface ParagraphStyle
 	{
 		string Name
@@ -286,7 +286,7 @@ namespace InDesign
 		}
 	}
 
-	[TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96407C-06C6-11D2-AAC9-00C04FA349C7"), ComImport]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EE96407C-06C6-11D2-AAC9-00C04FA349C7"), ComImport]
 	public interface Paragraphs : IEnumerable
 	{
 		object this[[MarshalAs(UnmanagedType.Struct), In] object Index]
@@ -297,7 +297,7 @@ namespace InDesign
 		}
 	}
 
-	[Guid("9FE13A74-A89B-4EF7-B6E1-1DCB6489D026"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), ComImport, TypeIdentifier]
+	[Guid("9FE13A74-A89B-4EF7-B6E1-1DCB6489D026"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), ComImport]
 	public interface Row
 	{
 		/// <summary>
@@ -330,7 +330,7 @@ namespace InDesign
 		}
 	}
 
-	[TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("C4B2153C-014C-4AA7-AED0-510F6C770F19"), ComImport]
+	[InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("C4B2153C-014C-4AA7-AED0-510F6C770F19"), ComImport]
 	public interface Rows : IEnumerable
 	{
 		int Count
@@ -347,7 +347,7 @@ namespace InDesign
 		}
 	}
 
-	[Guid("2407F2DB-4E36-11D1-8047-0060B03C02E4"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, ComImport]
+	[Guid("2407F2DB-4E36-11D1-8047-0060B03C02E4"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), ComImport]
 	public interface Spreads : IEnumerable
 	{
 		int Count
@@ -364,7 +364,7 @@ namespace InDesign
 		}
 	}
 
-	[Guid("EE96407F-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), ComImport, TypeIdentifier]
+	[Guid("EE96407F-06C6-11D2-AAC9-00C04FA349C7"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Name"), ComImport]
 	public interface Story
 	{
 		/// <summary>

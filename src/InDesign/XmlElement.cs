@@ -8,7 +8,7 @@ namespace InDesign {
     /// This is a dispatch-only interface. Calls go through IDispatch.Invoke by DispId, so the
     /// DispIds must match the application, while member order and the signatures are not checked.
     /// </summary>
-    [ComImport, TypeIdentifier, Guid("88E69192-43A2-11D4-BE38-005004B43E1C"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
+    [ComImport, Guid("88E69192-43A2-11D4-BE38-005004B43E1C"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface XMLElement {
         /// <summary>
         /// It returns a live COM object. Each access can produce a new runtime callable wrapper

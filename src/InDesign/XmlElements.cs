@@ -5,7 +5,7 @@ namespace InDesign {
     using System.Runtime.InteropServices;
     using System.Security;
 
-    [ComImport, TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("02D7A301-43A3-11D4-BE38-005004B43E1C")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("02D7A301-43A3-11D4-BE38-005004B43E1C")]
     public interface XMLElements : IEnumerable {
         /// <summary>
         /// MarkupTag is passed as a VARIANT, so either a tag name or an XMLTag object can be given.
@@ -19,7 +19,7 @@ namespace InDesign {
         /// DispId 0 is the default member. The Index VARIANT can be a number or a name, and the
         /// result comes back untyped as IDispatch, so it must be cast to XMLElement.
         /// </summary>
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {
             [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
             get;

@@ -9,7 +9,7 @@ namespace InDesign {
     /// DefaultMember("Name") refers to a member that is not declared here, so late-bound access to
     /// it goes through IDispatch.
     /// </summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("1DAF831A-ABD6-4DE7-8ADF-A93FC2319046"), TypeIdentifier, DefaultMember("Name")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("1DAF831A-ABD6-4DE7-8ADF-A93FC2319046"), DefaultMember("Name")]
     public interface XMLTag {
         /// <summary>
         /// This is a VARIANT. It can hold an idUIColors value, and the getter returns whatever form

@@ -5,7 +5,7 @@ namespace InDesign {
     using System.Runtime.InteropServices;
     using System.Security;
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, Guid("1794DA80-BF48-48CD-BB4A-97AD338D6014")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("1794DA80-BF48-48CD-BB4A-97AD338D6014")]
     public interface XMLTags : IEnumerable {
         /// <summary>
         /// Both arguments are optional VARIANTs. A name that already exists can make the
@@ -28,7 +28,7 @@ namespace InDesign {
         /// The Index VARIANT can be a number or a tag name. The result is IDispatch and must be
         /// cast to XMLTag.
         /// </summary>
-        object this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {
+        dynamic this[[In, MarshalAs(UnmanagedType.Struct)] object Index] {
             [DispId(0), MethodImpl(MethodImplOptions.PreserveSig)]
             [return: MarshalAs(UnmanagedType.IDispatch)]
             get;

@@ -350,10 +350,9 @@ namespace Indd2xml_API.Client
 
             if (xmlTag.Name.Equals("visuel") || xmlTag.Name.Equals("table"))
             {
-                // Visuals and tables are anchored on one character, so the range is index to index
-                // + 1.
+                // Visuals and tables are anchored on one character, so the range is that character.
                 startPos = Convert.ToInt32(xmlTag.Attributes["index"].Value);
-                endPos = startPos + 1;
+                endPos = startPos;
             }
             else
             {

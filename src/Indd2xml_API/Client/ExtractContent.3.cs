@@ -7,6 +7,7 @@ namespace Indd2xml_API.Client
     using Indd2xml_PlugIn.Client;
     using System.Xml.Serialization;
     using System.Xml.Schema;
+    using Indd2xml_API.Client.Elements;
 
     public partial class ExtractContent
     {

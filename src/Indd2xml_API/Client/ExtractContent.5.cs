@@ -122,7 +122,7 @@ namespace Indd2xml_API.Client
         {
             // With no export folder set, or thumbnails turned off, nothing is exported and null is
             // returned.
-            if (!Preferences.UserPreferences.ExportFolder.Equals(string.Empty))
+            if (!string.IsNullOrEmpty(Preferences.UserPreferences.ExportFolder))
             {
                 if (!Preferences.UserPreferences.CreateThumbnail)
                     return null;

@@ -65,6 +65,30 @@ namespace Indd2xml_API.Client
             GC.WaitForPendingFinalizers();
         }
 
+        /// <summary>
+        /// Runs once: puts the view settings saved by SetPreferences back on the document, then
+        /// lets the connector release the document and the application.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (_isDisposed)
+            {
+                return;
+            }
+            _isDisposed = true;
+
+            if (disposing && CurrentDocument != null && _preferencesDocument != null)
+            {
+                CurrentDocument.ViewPreferences.HorizontalMeasurementUnits = _preferencesDocument.DocHorizontalUnits;
+                CurrentDocument.ViewPreferences.VerticalMeasurementUnits = _preferencesDocument.DocVerticalUnits;
+                CurrentDocument.ViewPreferences.RulerOrigin = _preferencesDocument.DocRulerOrigine;
+                CurrentDocument.ZeroPoint = _preferencesDocument.ZeroPoint;
+                CurrentDocument.GuidePreferences.GuidesLocked = _preferencesDocument.IsGuidesLocked;
+            }
+
+            base.Dispose(disposing);
+        }
+
 
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace Indd2xml_API.Client {
 
                     // The interface is matched by its full name, so a type implementing some other
                     // interface named IPlugIn is ignored.
-                    if(type.IsClass && type.GetInterface("IPlugIn") != null && type.GetInterface("IPlugIn").FullName == "Indd2xml_PlugIn.IPlugIn") { 
+                    if(type.IsClass && type.GetInterface("IPlugIn") != null && type.GetInterface("IPlugIn").FullName == "Indd2xml_PlugIn.Client.IPlugIn") { 
                             // Keyed by file name; a second matching type in the same file throws
                             // on Add, and the catch then skips the rest of that file.
                             PlugIns.Add(Path.GetFileName(FilePath), (IPlugIn)PlugInDLL.CreateInstance(type.FullName));
