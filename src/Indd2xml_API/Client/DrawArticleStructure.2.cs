@@ -43,7 +43,7 @@ namespace Indd2xml_API.Client
         }
 
         /// <summary>
-        /// An article whose story another article shares is drawn over its range inside the
+        /// A main article whose story another article shares is drawn over its range inside the
         /// story's element, which is tagged once; any other article is an element of parent. Each
         /// child is tagged over its text, sub-articles inside the article.
         /// </summary>
@@ -53,7 +53,7 @@ namespace Indd2xml_API.Client
             XMLElement articleElement;
             int storyId = 0;
 
-            if (ProcessMultiArticleStory(documentNode, article, ref storyId))
+            if (article.ParentNode == documentNode && ProcessMultiArticleStory(documentNode, article, ref storyId))
             {
                 Story story = GetStory(storyId);
                 var storyElement = (XMLElement)storyElements[storyId];

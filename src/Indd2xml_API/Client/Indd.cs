@@ -170,14 +170,19 @@ namespace Indd2xml_API.Client
             return true;
         }
 
-        public void DrawStructure( string inputFileName, IPlugIn plugIn = null)
+        public bool DrawStructure( string inputFileName, IPlugIn plugIn = null)
         {
             _log.Info("Start drawing the articles structure");
 
             var drawArticleStructure = new DrawArticleStructure(Preferences, CurrentDocument, CurrentApplication, _log, plugIn);
-            drawArticleStructure.DrawStructure(inputFileName);
+            if (!drawArticleStructure.DrawStructure(inputFileName))
+            {
+                _log.Error("Could not draw the articles structure");
+                return false;
+            }
 
             _log.Info("End drawing the articles structure");
+            return true;
         }
         #endregion
     }
