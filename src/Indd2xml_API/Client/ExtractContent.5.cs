@@ -190,10 +190,10 @@ namespace Indd2xml_API.Client
         {
             var folder = preferences.UserPreferences.ExportFolder;
 
-            // A missing or nonexistent export folder falls back to the document's FullName.
+            // A missing or nonexistent export folder falls back to the document's folder.
             if (document != null && (string.IsNullOrEmpty(folder) || (!System.IO.Directory.Exists(folder))))
             {
-                folder = document.FullName;
+                folder = document.FilePath;
             }
 
 
