@@ -43,6 +43,7 @@ namespace Indd2xml_API.Tests
             var title = (XmlElement)paragraphs[0].SelectSingleNode("characters");
             Assert.Equal("Arial|Bold_Italic|24|Blue|#0066FF|True|1|15", string.Join("|", new[] { "fontName", "fontStyle", "fontSize", "textColorName", "textColor", "textUnderline", "index", "length" }.Select(title.GetAttribute)));
             Assert.Equal("Harbour reopens", Text(title));
+            Assert.Equal("#FF0000", xml.SelectSingleNode("//story[@id='102']//characters/@textColor").Value);
 
             var body = paragraphs[1].SelectNodes("characters").Cast<XmlElement>().ToList();
             Assert.Equal("Lead", body[0].GetAttribute("charStyle"));
@@ -57,6 +58,19 @@ namespace Indd2xml_API.Tests
             Assert.Equal("photo.jpg", xml.SelectSingleNode("//frame[@id='220']/visuel/@link").Value);
             Assert.Equal("340", xml.SelectSingleNode("//frame[@id='330']/frame/story[@id='201']/paragraph/@objectId").Value);
             Assert.Null(xml.SelectSingleNode("//paragraph[@paraStyle='Folio' and not(@objectId)]"));
+        }
+
+        [Fact]
+        public void CreateBasicXml_NestedStylesEndAtTheirDelimiters()
+        {
+            string document = Write(NewFolder(), "Nested.xml", "<document><spread><page><textFrame bounds='0 0 100 100' story='1'/></page></spread>"
+                + "<story id='1'><paragraph><nested charStyle='Drop' delimiter='idAnyCharacter'/><nested charStyle='UpTo' delimiter=':' inclusive='false'/>"
+                + "<nested charStyle='Sentence' delimiter='idSentence'/><range>Note: First one. Rest</range></paragraph></story></document>");
+
+            XmlDocument xml = Extract(new Preferences(), document);
+
+            var runs = xml.SelectNodes("//characters").Cast<XmlElement>().Select(run => run.GetAttribute("charStyle") + "=" + Text(run));
+            Assert.Equal(new[] { "Drop=N", "UpTo=ote", "Sentence=: First one.", "[None]= Rest" }, runs);
         }
 
         [Fact]

@@ -27,6 +27,7 @@ namespace Indd2xml_API.Tests
             Assert.False(style.Ignore || style.SubArticle || style.AttachToArticle || style.AttachToImage || style.AttachToTable);
             Assert.Equal("Second", styles.GetStyleDefs("Headline", "", "", "10", "Minion").Tag);
             Assert.Null(styles.GetStyleDefs("Body", "", "", "10", "Minion"));
+            Assert.Equal("Caption", Rules("<Item ParaStyle='legende' Tag='Caption'/>").GetStyleDefs("Légende photo", "", "", "8", "").Tag);
         }
 
         [Fact]
