@@ -50,6 +50,16 @@ namespace Indd2xml_API.Tests
         }
 
         [Fact]
+        public void LoadIndesignFile_OpenCopyOpensACopyInTheTemporaryFolder()
+        {
+            using (var indd = new Indd(new Preferences(), Log))
+            {
+                Assert.True(indd.LoadIndesignFile(Data("Doc.xml"), true));
+                Assert.Equal(Path.Combine(Path.GetTempPath(), "Doc.xml"), indd.CurrentDocument.FullName);
+            }
+        }
+
+        [Fact]
         public void LoadPlugIns_FindsAnXI2XAssemblyInTheApplicationDataFolder()
         {
             string config = System.Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");

@@ -1,5 +1,4 @@
 using System;
-using Microsoft.CSharp.RuntimeBinder;
 
 namespace IXVEZO_Library.Client
 {
@@ -35,7 +34,7 @@ namespace IXVEZO_Library.Client
                     item = item.Parent;
                 }
             }
-            catch (RuntimeBinderException) { }
+            catch (Exception) { }
         }
 
         /// <summary>
