@@ -7,38 +7,52 @@ using System.Reflection;
 
 namespace InDesignStub
 {
+    /// <summary>
+    /// A 1-based list whose items are also found by name.
+    /// </summary>
+    public abstract class NamedList<T> : IEnumerable
+    {
+        protected readonly List<T> Entries = new List<T>();
+        private readonly Func<T, string> name;
+
+        protected NamedList(Func<T, string> name)
+        {
+            this.name = name;
+        }
+
+        public int Count { get { return Entries.Count; } }
+
+        public dynamic this[object Index]
+        {
+            get { return Index is string ? Entries.FirstOrDefault(item => name(item) == (string)Index) : Entries[Convert.ToInt32(Index) - 1]; }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return Entries.GetEnumerator();
+        }
+    }
+
     public class XMLTag : InDesign.XMLTag
     {
         public string Name { get; set; }
         public object TagColor { get; set; }
     }
 
-    public class XMLTags : InDesign.XMLTags
+    public class XMLTags : NamedList<XMLTag>, InDesign.XMLTags
     {
-        private readonly List<XMLTag> tags = new List<XMLTag>();
+        public XMLTags() : base(tag => tag.Name) { }
 
         /// <summary>Adds the tag, or returns the one of that name already there.</summary>
         public InDesign.XMLTag Add(object Name, object TagColor)
         {
-            XMLTag tag = tags.FirstOrDefault(known => known.Name == (string)Name);
+            XMLTag tag = this[(string)Name];
             if (tag == null)
             {
                 tag = new XMLTag { Name = (string)Name, TagColor = TagColor is Missing ? null : TagColor };
-                tags.Add(tag);
+                Entries.Add(tag);
             }
             return tag;
-        }
-
-        public int Count { get { return tags.Count; } }
-
-        public dynamic this[object Index]
-        {
-            get { return Index is string ? tags.FirstOrDefault(tag => tag.Name == (string)Index) : tags[Convert.ToInt32(Index) - 1]; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return tags.GetEnumerator();
         }
     }
 
@@ -68,12 +82,11 @@ namespace InDesignStub
         }
     }
 
-    public class XMLElements : InDesign.XMLElements
+    public class XMLElements : NamedList<XMLElement>, InDesign.XMLElements
     {
         private readonly Document document;
-        private readonly List<XMLElement> elements = new List<XMLElement>();
 
-        internal XMLElements(Document document)
+        internal XMLElements(Document document) : base(element => element.MarkupTag.Name)
         {
             this.document = document;
         }
@@ -83,20 +96,8 @@ namespace InDesignStub
         {
             var tag = MarkupTag as XMLTag ?? (XMLTag)document.XMLTags.Add(MarkupTag, Missing.Value);
             var element = new XMLElement(document, tag, XMLContent is Missing ? null : XMLContent);
-            elements.Add(element);
+            Entries.Add(element);
             return element;
-        }
-
-        public int Count { get { return elements.Count; } }
-
-        public dynamic this[object Index]
-        {
-            get { return Index is string ? elements.FirstOrDefault(element => element.MarkupTag.Name == (string)Index) : elements[Convert.ToInt32(Index) - 1]; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return elements.GetEnumerator();
         }
     }
 
@@ -106,27 +107,15 @@ namespace InDesignStub
         public string Value { get; set; }
     }
 
-    public class XMLAttributes : InDesign.XMLAttributes
+    public class XMLAttributes : NamedList<XMLAttribute>, InDesign.XMLAttributes
     {
-        private readonly List<XMLAttribute> attributes = new List<XMLAttribute>();
+        public XMLAttributes() : base(attribute => attribute.Name) { }
 
         public dynamic Add(object Name, object Value)
         {
             var attribute = new XMLAttribute { Name = (string)Name, Value = (string)Value };
-            attributes.Add(attribute);
+            Entries.Add(attribute);
             return attribute;
-        }
-
-        public int Count { get { return attributes.Count; } }
-
-        public dynamic this[object Index]
-        {
-            get { return Index is string ? attributes.FirstOrDefault(attribute => attribute.Name == (string)Index) : attributes[Convert.ToInt32(Index) - 1]; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return attributes.GetEnumerator();
         }
     }
 }

@@ -115,7 +115,7 @@ namespace Indd2xml_API.Client
         private IEnumerable<XmlElement> GetReadingOrder(XmlDocument input)
         {
             var stories = input.SelectNodes("//story").Cast<XmlElement>().ToDictionary(story => story.GetAttribute("id"));
-            var places = new Dictionary<XmlElement, double[]>();
+            var places = new List<KeyValuePair<XmlElement, double[]>>();
 
             foreach (XmlElement frame in input.SelectNodes("//frame"))
             {
@@ -127,17 +127,11 @@ namespace Indd2xml_API.Client
                     items.Add(story);
                 }
 
-                foreach (XmlElement item in items)
-                {
-                    double[] known;
-                    if (!places.TryGetValue(item, out known) || place[0] < known[0] || (place[0] == known[0] && (place[1] < known[1] || (place[1] == known[1] && place[2] < known[2]))))
-                    {
-                        places[item] = place;
-                    }
-                }
+                places.AddRange(items.Select(item => new KeyValuePair<XmlElement, double[]>(item, place)));
             }
 
-            return places.OrderBy(item => item.Value[0]).ThenBy(item => item.Value[1]).ThenBy(item => item.Value[2]).Select(item => item.Key);
+            // Sorted by place, each item's first entry is its first frame.
+            return places.OrderBy(item => item.Value[0]).ThenBy(item => item.Value[1]).ThenBy(item => item.Value[2]).Select(item => item.Key).Distinct();
         }
 
         /// <summary>

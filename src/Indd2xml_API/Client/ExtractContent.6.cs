@@ -229,7 +229,11 @@ namespace Indd2xml_API.Client
                 }
 
                 string texto = styleRange.Contents;
-                int lenTR = texto.IndexOf('\r') == -1 ? texto.Length : texto.IndexOf('\r');
+                int lenTR = texto.IndexOf('\r');
+                if (lenTR == -1)
+                {
+                    lenTR = texto.Length;
+                }
                 CFont font = GetFontAttributes(styleRange);
 
                 if (Preferences.GlobalPreferences.UseMelody)
