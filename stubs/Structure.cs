@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 
 namespace InDesignStub
 {
@@ -43,15 +44,15 @@ namespace InDesignStub
     {
         public XMLTags() : base(tag => tag.Name) { }
 
-        /// <summary>Adds the tag, or returns the one of that name already there.</summary>
+        /// <summary>Adds the tag; as in the host, a name already in use throws.</summary>
         public InDesign.XMLTag Add(object Name, object TagColor)
         {
-            XMLTag tag = this[(string)Name];
-            if (tag == null)
+            if (this[(string)Name] != null)
             {
-                tag = new XMLTag { Name = (string)Name, TagColor = TagColor is Missing ? null : TagColor };
-                Entries.Add(tag);
+                throw new COMException("The name is already in use: " + Name);
             }
+            var tag = new XMLTag { Name = (string)Name, TagColor = TagColor is Missing ? null : TagColor };
+            Entries.Add(tag);
             return tag;
         }
     }
@@ -94,7 +95,7 @@ namespace InDesignStub
         /// <summary>A tag given by name is created when the document lacks it.</summary>
         public InDesign.XMLElement Add(object MarkupTag, object XMLContent)
         {
-            var tag = MarkupTag as XMLTag ?? (XMLTag)document.XMLTags.Add(MarkupTag, Missing.Value);
+            var tag = MarkupTag as XMLTag ?? document.XMLTags[MarkupTag] ?? (XMLTag)document.XMLTags.Add(MarkupTag, Missing.Value);
             var element = new XMLElement(document, tag, XMLContent is Missing ? null : XMLContent);
             Entries.Add(element);
             return element;

@@ -82,7 +82,8 @@ namespace Indd2xml_API.Tests
             preferences.UserPreferences.TagsFileName = Write(folder, "tags.xml", "<tags><tag name='Headline'/><tag name='Article'/></tags>");
             using (Indd indd = Open(preferences))
             {
-                Assert.True(indd.DrawStructure(Analyse(indd, folder)));
+                string articles = Analyse(indd, folder);
+                Assert.True(indd.DrawStructure(articles));
 
                 dynamic document = indd.CurrentDocument;
                 Assert.NotNull(document.XMLTags["Headline"]);
@@ -107,6 +108,24 @@ namespace Indd2xml_API.Tests
                 dynamic title = Elements(first)[0];
                 List<dynamic> attributes = All(title.XMLAttributes);
                 Assert.Equal("storyId=100 indexPara=1", string.Join(" ", attributes.Select(a => (string)a.Name + "=" + (string)a.Value)));
+
+                // A second run finds the listed tags already in the document.
+                Assert.True(indd.DrawStructure(articles));
+            }
+        }
+
+        [Fact]
+        public void DrawStructure_SharedStoryArticleRangeStartsAtATableListedBeforeItsParagraphs()
+        {
+            string articles = Write(NewFolder(), "articles.xml", "<document><article><table storyId='100' index='46' indexTr='46'/>"
+                + "<Text storyId='100'><paragraph><characters index='49' length='12'/></paragraph></Text></article>"
+                + "<article><Title storyId='100' indexPara='1'><paragraph><characters index='1' length='15'/></paragraph></Title></article></document>");
+            using (Indd indd = Open())
+            {
+                Assert.True(indd.DrawStructure(articles));
+
+                dynamic story = Elements(((dynamic)indd.CurrentDocument).XMLElements["Root"])[0];
+                Assert.Equal("\uFFFC\uFFFC\rOverset text", (string)Elements(story)[0].Contents);
             }
         }
 

@@ -40,11 +40,11 @@ namespace Indd2xml_API.Tests
         }
 
         [Fact]
-        public void LoadIndesignFile_PathThatDoesNotExistReturnsTrueAndOpensNothing()
+        public void LoadIndesignFile_PathThatDoesNotExistReturnsFalseAndOpensNothing()
         {
             using (var indd = new Indd(new Preferences(), Log))
             {
-                Assert.True(indd.LoadIndesignFile(Path.Combine(NewFolder(), "missing.xml")));
+                Assert.False(indd.LoadIndesignFile(Path.Combine(NewFolder(), "missing.xml")));
                 Assert.Null(indd.CurrentDocument);
             }
         }

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using Indd2xml_API.Client;
 using Xunit;
 using static Indd2xml_API.Tests.Helpers;
@@ -39,6 +41,23 @@ namespace Indd2xml_API.Tests
             Assert.Equal("Body", styles.GetStyleDefs("Body", "", "", "12", "").Tag);
             Assert.Null(styles.GetStyleDefs("Body", "", "", "11", ""));
             Assert.Null(styles.GetStyleDefs("BodyText", "", "", "9", ""));
+
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+                Assert.Equal("Small", Rules("<Item FontSize='8.5-9' Tag='Small'/>").GetStyleDefs("", "", "", "8.7", "").Tag);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void OpenStyleDefs_FileThatDoesNotExistReturnsFalse()
+        {
+            Assert.False(new CStyles(Log).OpenStyleDefs(Path.Combine(NewFolder(), "missing.xml")));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -37,8 +38,7 @@ namespace Indd2xml_API.Client
         /// <returns>bool; true - successful loading of file; false - problems loading of file</returns>
         public bool OpenStyleDefs(string fileStylesName)
         {
-            // A missing file is only logged and still returns true, so xdoc may remain null or
-            // hold an earlier file.
+            // A missing file is logged and returns false.
             if (File.Exists(fileStylesName))
             {
                 try
@@ -56,6 +56,7 @@ namespace Indd2xml_API.Client
             else
             {
                 log.Error("The Xml style file: {0} does not exist", (object)fileStylesName);
+                return false;
             }
             return true;
         }
@@ -185,13 +186,12 @@ namespace Indd2xml_API.Client
             {
                 double _dStyle;
                 string[] _Sections;
+                var _ruleFormat = new NumberFormatInfo { NumberDecimalSeparator = ",", NumberGroupSeparator = "." };
 
-                // The style value is parsed with the current culture before the rule text is
-                // normalised, so a culture using '.' as the decimal separator will read the two
-                // sides differently.
+                // The style value is written and parsed with the current culture.
                 _dStyle = Convert.ToDouble(style);
                 // Dots are turned into commas, so "8.5" becomes "8,5" and is parsed with a comma
-                // as the decimal separator.
+                // as the decimal separator whatever the culture.
                 if (expr.Contains("."))
                     expr = expr.Replace(".", ",");
 
@@ -222,7 +222,7 @@ namespace Indd2xml_API.Client
                         // than one '-' the middle values are ignored.
                         _maxSection = _tSection[_tSection.Length - 1];
 
-                        if (_dStyle >= Convert.ToDouble(_minSection) && _dStyle <= Convert.ToDouble(_maxSection))
+                        if (_dStyle >= Convert.ToDouble(_minSection, _ruleFormat) && _dStyle <= Convert.ToDouble(_maxSection, _ruleFormat))
                             return true;
                     }
                 }

@@ -79,9 +79,9 @@ namespace Indd2xml_API.Client
                 //recreate tag
                 foreach (XmlNode node in xmlTag.SelectNodes("//tag/@name"))
                 {
-                    // Every name in the list is added; a name already present in the document may
-                    // make Add throw.
-                    document.XMLTags.Add(node.InnerText);
+                    // Every name in the list is added; a name already present in the document is
+                    // reused.
+                    AddXmlTag(node.InnerText, null);
                 }
                 xmlTag = null;
             }
@@ -288,18 +288,19 @@ namespace Indd2xml_API.Client
                         if (xmlTag.Name.Equals("table"))
                         {
                             // A table occupies a single anchor character, so its range is indexTr
-                            // to indexTr + 1, and it only widens the caller's existing bounds.
+                            // alone; like a paragraph range, the first one seeds both bounds.
                             tStartPos = Convert.ToInt32(xmlTag.Attributes["indexTr"].Value);
-                            tEndPos = tStartPos + 1;
+                            tEndPos = tStartPos;
                             //Only one character
-                            if (tStartPos < startPos)
+                            if (!first || tStartPos < startPos)
                             {
                                 startPos = tStartPos;
                             }
-                            if (tEndPos > endPos)
+                            if (!first || tEndPos > endPos)
                             {
                                 endPos = tEndPos;
                             }
+                            first = true;
                         }
                         else
                         {
@@ -312,10 +313,10 @@ namespace Indd2xml_API.Client
                                     // End is inclusive: index 10 with length 5 covers characters
                                     // 10 to 14.
                                     tEndPos = tStartPos + Convert.ToInt32(xmlRange.Attributes["length"].Value) - 1;
-                                    // A range with length 0 holds only a carriage return; at index
-                                    // 0 its end is -1 and it is skipped so it cannot pull the
-                                    // range bounds.
-                                    if (tEndPos > 0)
+                                    // A range with length 0 holds only a carriage return; its end
+                                    // falls before its start and it is skipped so it cannot pull
+                                    // the range bounds.
+                                    if (tEndPos >= tStartPos)
                                     {
                                         // The first usable range seeds both bounds, so whatever
                                         // the caller passed in is replaced rather than widened.
@@ -363,9 +364,9 @@ namespace Indd2xml_API.Client
                         tStartPos = Convert.ToInt32(xmlRange.Attributes["index"].Value);
                         // End is inclusive: index 3 with length 4 gives characters 3 to 6.
                         tEndPos = tStartPos + Convert.ToInt32(xmlRange.Attributes["length"].Value) - 1;
-                        //If it's contains only carriage return, length = 0
+                        //If it's contains only carriage return, length = 0 and it is skipped
                         //ex: <concordance length="0" index="0" style="texte fin" $ID="14">
-                        if (tEndPos > 0)
+                        if (tEndPos >= tStartPos)
                         {
                             if (!first)
                             {

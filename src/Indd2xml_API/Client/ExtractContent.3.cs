@@ -156,8 +156,9 @@ namespace Indd2xml_API.Client
                 }
                 catch (Exception exp)
                 {
-                    // Any failure while resolving the location also skips the paragraph, so a
-                    // partially written element is never opened.
+                    // Any failure while resolving the location is logged and skips the paragraph,
+                    // so a partially written element is never opened.
+                    log.ErrorException(string.Format("Could not locate the paragraph - error: {0}", exp.Message), exp);
                     continue;
                 }
 

@@ -47,7 +47,7 @@ namespace Indd2xml_API.Client
                 if (pageItems == null) return true;
 
                 int nbItems = pageItems.Count;
-                bool alldeleted = (nbItems == 0) ? true : false;
+                bool alldeleted = true;
 
                 for (int i = 1; i <= nbItems; i++)
                 {
@@ -58,16 +58,15 @@ namespace Indd2xml_API.Client
                     {
                         try { item.Override(pageTo); }
                         catch { }
-                        // Each result overwrites the previous one, so the return value reflects
-                        // only the last item walked.
-                        alldeleted = OverRideItems(pageFrom, pageTo, item, indexInSpread, xmlWriter);
+                        // The return value is true only when every item walked is.
+                        alldeleted &= OverRideItems(pageFrom, pageTo, item, indexInSpread, xmlWriter);
                     }
                     else
                     {
                         // InDesign collections are 1-based, hence indexInSpread + 1 when picking
                         // the master page.
                         InDesign.Page page = pageFrom.AppliedMaster.Pages[indexInSpread + 1];
-                        alldeleted = OverRideItems(page, pageTo, page, indexInSpread, xmlWriter);
+                        alldeleted &= OverRideItems(page, pageTo, page, indexInSpread, xmlWriter);
                     }
                 }
 

@@ -126,16 +126,17 @@ namespace Indd2xml_API.Client
         {
             try
             {
-                // A missing file still returns true while leaving CurrentDocument unchanged; only
-                // an exception thrown while loading or setting preferences yields false.
+                // A missing file, or an exception thrown while loading or setting preferences,
+                // yields false.
                 if (File.Exists(fileName))
                 {
                     CurrentDocument = LoadDocument(fileName, openCopy);
                     DocumentName = fileName;
 
                     _preferencesDocument = SetPreferences(CurrentDocument);
+                    return true;
                 }
-                return true;
+                return false;
             }
             catch
             {

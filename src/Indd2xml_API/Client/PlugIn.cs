@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using Indd2xml_PlugIn.Client;
 using System.Collections;
+using NLog;
 
 namespace Indd2xml_API.Client {
     public class PlugIn {
@@ -11,6 +12,7 @@ namespace Indd2xml_API.Client {
         #region Member
             
         private Hashtable PlugIns { get; set; }
+        private static readonly Logger log = LogManager.GetCurrentClassLogger();
 
         #endregion
 
@@ -48,14 +50,16 @@ namespace Indd2xml_API.Client {
                     // interface named IPlugIn is ignored.
                     if(type.IsClass && type.GetInterface("IPlugIn") != null && type.GetInterface("IPlugIn").FullName == "Indd2xml_PlugIn.Client.IPlugIn") { 
                             // Keyed by file name; a second matching type in the same file throws
-                            // on Add, and the catch then skips the rest of that file.
+                            // on Add, and the catch then logs it and skips the rest of that file.
                             PlugIns.Add(Path.GetFileName(FilePath), (IPlugIn)PlugInDLL.CreateInstance(type.FullName));
                         }
                         
                     }
 
                     PlugInDLL = null;
-                } catch (Exception) { }
+                } catch (Exception exception) {
+                    log.ErrorException(string.Format("Could not load the plug-in: {0} - error: {1}", FilePath, exception.Message), exception);
+                }
             }
 
 
