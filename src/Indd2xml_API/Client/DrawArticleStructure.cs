@@ -314,9 +314,9 @@ namespace Indd2xml_API.Client
                                     // 10 to 14.
                                     tEndPos = tStartPos + Convert.ToInt32(xmlRange.Attributes["length"].Value) - 1;
                                     // A range with length 0 holds only a carriage return; its end
-                                    // falls before its start and it is skipped so it cannot pull
-                                    // the range bounds.
-                                    if (tEndPos >= tStartPos)
+                                    // falls before its start, so it only seeds bounds that no
+                                    // other range has set (and never at index 1, where its end is 0).
+                                    if (tEndPos >= tStartPos || (!first && tEndPos > 0))
                                     {
                                         // The first usable range seeds both bounds, so whatever
                                         // the caller passed in is replaced rather than widened.
@@ -364,9 +364,10 @@ namespace Indd2xml_API.Client
                         tStartPos = Convert.ToInt32(xmlRange.Attributes["index"].Value);
                         // End is inclusive: index 3 with length 4 gives characters 3 to 6.
                         tEndPos = tStartPos + Convert.ToInt32(xmlRange.Attributes["length"].Value) - 1;
-                        //If it's contains only carriage return, length = 0 and it is skipped
+                        //If it's contains only carriage return, length = 0: it only seeds bounds
+                        //that no other range has set
                         //ex: <concordance length="0" index="0" style="texte fin" $ID="14">
-                        if (tEndPos >= tStartPos)
+                        if (tEndPos >= tStartPos || (!first && tEndPos > 0))
                         {
                             if (!first)
                             {
