@@ -252,9 +252,9 @@ namespace Indd2xml_API.Client
 
         private XMLTag GetXmlTag(XMLTags tags, string prefix)
         {
-            int unElementCount = tags.Count;
+            int tagCount = tags.Count;
             // InDesign collections are 1-based, so the loop runs from 1 to Count inclusive.
-            for (int i = 1; i <= unElementCount; i++)
+            for (int i = 1; i <= tagCount; i++)
             {
                 if (tags[i].Name.Equals(prefix))
                 {

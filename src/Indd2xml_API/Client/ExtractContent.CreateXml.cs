@@ -197,14 +197,14 @@ namespace Indd2xml_API.Client
     /// been met Repetition times (the delimiter included when Inclusive), with the nested
     /// character style; excludeX then points past the run.
     /// </summary>
-    void CheckNestedStyle(XmlWriter xmlWriter, ref int excludeX, int numRanges, InDesign.NestedStyles nestStyle, int index, dynamic paragraph, ref bool firstStyle, ref string space, ref string lang, string spreadId, string storyId, string textFrameId, int pageNumber, int indexPara, bool checkSpecialCharacter, bool table, bool exportTextPosition)
+    void CheckNestedStyle(XmlWriter xmlWriter, ref int excludeX, int characterCount, InDesign.NestedStyles nestStyle, int index, dynamic paragraph, ref bool firstStyle, ref string space, ref string lang, string spreadId, string storyId, string textFrameId, int pageNumber, int indexPara, bool checkSpecialCharacter, bool table, bool exportTextPosition)
     {
         var nestedStyle = (InDesign.NestedStyle)nestStyle[index];
         dynamic characters = paragraph.Characters;
-        int end = numRanges;
+        int end = characterCount;
         int found = 0;
 
-        for (int position = excludeX; position <= numRanges; position++)
+        for (int position = excludeX; position <= characterCount; position++)
         {
             if (IsNestedStyleDelimiter(nestedStyle.Delimiter, characters[position].Contents) && ++found == nestedStyle.Repetition)
             {

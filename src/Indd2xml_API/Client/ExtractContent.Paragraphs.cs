@@ -22,7 +22,7 @@ namespace Indd2xml_API.Client
             int pageNumber = 0;
             string spreadId = string.Empty;
 
-            int count, nestedCount, x, y, i, srCount, numRanges;
+            int count, nestedCount, x, y, i, srCount, characterCount;
             int excludeX;
             string texto;
             int firstTr;
@@ -30,7 +30,7 @@ namespace Indd2xml_API.Client
             bool firstStyle;
 
             dynamic paragraph;
-            dynamic parentPage;
+            dynamic parentFrames;
             dynamic parentFrame;
             dynamic frameParent;
 
@@ -48,7 +48,7 @@ namespace Indd2xml_API.Client
             
             CFont font;
 
-            int x2;
+            int frameCount;
             
             count = container.Paragraphs.Count;
 
@@ -61,13 +61,13 @@ namespace Indd2xml_API.Client
 
                 try
                 {
-                    parentPage = paragraph.ParentTextFrames;
+                    parentFrames = paragraph.ParentTextFrames;
 
-                    if (parentPage.Count > 0)
+                    if (parentFrames.Count > 0)
                     {
-                        x2 = parentPage.Count;
+                        frameCount = parentFrames.Count;
 
-                        for (x = 1; x <= x2; x++)
+                        for (x = 1; x <= frameCount; x++)
                         {
                             parentFrame = paragraph.ParentTextFrames[x];
 
@@ -124,16 +124,16 @@ namespace Indd2xml_API.Client
                         InDesign.TextFrame nTextFrame = null;
 
                         dynamic parentContainer = story.TextContainers;
-                        int count3 = parentContainer.Count;
-                        for (int k = 0; k < count3; k++)
+                        int containerCount = parentContainer.Count;
+                        for (int k = 0; k < containerCount; k++)
                         {
                             // Walks the containers from last to first, so the last text frame of
                             // the story is used when the paragraph itself has no parent frame (for
                             // example overset text). InDesign collections are 1-based, so index
-                            // count3 - k runs from count3 down to 1.
-                            if (parentContainer[count3 - k] is InDesign.TextFrame)
+                            // containerCount - k runs from containerCount down to 1.
+                            if (parentContainer[containerCount - k] is InDesign.TextFrame)
                             {
-                                nTextFrame = parentContainer[count3 - k];
+                                nTextFrame = parentContainer[containerCount - k];
                                 break;
                             }
                         }
@@ -202,29 +202,28 @@ namespace Indd2xml_API.Client
                     // excludeX is the 1-based character where the next nested style starts.
                     // CheckNestedStyle advances it past each nested run it writes.
                     excludeX = 1;
-                    // numRanges is a character count, not a range count. It bounds the
-                    // nested-style walk in characters.
-                    numRanges = paragraph.Contents.Length;
+                    // characterCount bounds the nested-style walk in characters.
+                    characterCount = paragraph.Contents.Length;
 
                     for (i = 1; i <= nestedCount; i++)
                     {
                         // Stops once the nested styles have used up the whole paragraph, so later
                         // nested styles do not index past its end.
-                        if (excludeX > numRanges)
+                        if (excludeX > characterCount)
                         {
                             break;
                         }
 
-                        CheckNestedStyle(xmlWriter, ref excludeX, numRanges, nestStyle, i, paragraph, ref firstStyle, ref space, ref lang, spreadId, storyId, textFrameId, pageNumber, y, checkSpecialCharacter, table, exportTextPosition);
+                        CheckNestedStyle(xmlWriter, ref excludeX, characterCount, nestStyle, i, paragraph, ref firstStyle, ref space, ref lang, spreadId, storyId, textFrameId, pageNumber, y, checkSpecialCharacter, table, exportTextPosition);
                     }
 
                     // Whatever text follows the last nested style is written as ordinary style
-                    // ranges. When excludeX equals numRanges, that single remaining character
+                    // ranges. When excludeX equals characterCount, that single remaining character
                     // (usually the paragraph return) is not written.
-                    if (excludeX < numRanges)
+                    if (excludeX < characterCount)
                     {
                         beginChar = paragraph.Characters[excludeX];
-                        endChar = paragraph.Characters[numRanges];
+                        endChar = paragraph.Characters[characterCount];
 
                         // ItemByRange returns a collection; the text spanning beginChar..endChar
                         // is its first item.

@@ -47,7 +47,7 @@ namespace Indd2xml_API.Client
                 if (pageItems == null) return true;
 
                 int nbItems = pageItems.Count;
-                bool alldeleted = true;
+                bool allHandled = true;
 
                 for (int i = 1; i <= nbItems; i++)
                 {
@@ -59,18 +59,18 @@ namespace Indd2xml_API.Client
                         try { item.Override(pageTo); }
                         catch { }
                         // The return value is true only when every item walked is.
-                        alldeleted &= OverRideItems(pageFrom, pageTo, item, indexInSpread, xmlWriter);
+                        allHandled &= OverRideItems(pageFrom, pageTo, item, indexInSpread, xmlWriter);
                     }
                     else
                     {
                         // InDesign collections are 1-based, hence indexInSpread + 1 when picking
                         // the master page.
                         InDesign.Page page = pageFrom.AppliedMaster.Pages[indexInSpread + 1];
-                        alldeleted &= OverRideItems(page, pageTo, page, indexInSpread, xmlWriter);
+                        allHandled &= OverRideItems(page, pageTo, page, indexInSpread, xmlWriter);
                     }
                 }
 
-                return alldeleted;
+                return allHandled;
             }
             catch { }
 
@@ -98,14 +98,13 @@ namespace Indd2xml_API.Client
             int index = 0;
             for (int i = 0; i < columns.Length; i++)
             {
-                double leftFrame = left;
                 // The pre-increment makes the loop read only odd entries of ColumnsPositions, the
                 // right edge of each column, so index is that entry's position, not a column
                 // count; e.g. with four entries, a frame in the first column yields 1.
-                double leftColumn = (double)columns[++i];
+                double columnRight = (double)columns[++i];
                 // A frame past every earlier edge falls into the last column checked instead of
                 // returning 0.
-                if (leftFrame < leftColumn + marginLeft || i >= columns.Length - 2)
+                if (left < columnRight + marginLeft || i >= columns.Length - 2)
                 {
                     index = i;
                     break;
