@@ -1,5 +1,4 @@
 using System.Xml;
-using Base=InDesign;
 using NLog;
 
 namespace Indd2xml_API.Client
@@ -13,7 +12,7 @@ namespace Indd2xml_API.Client
         /// Writes one self-closing characters element carrying the style name and font attributes,
         /// with no text content.
         /// </summary>
-        private void AddCharacters(XmlWriter xmlWriter, Base.CharacterStyle characterStyle, CFont font)
+        private void AddCharacters(XmlWriter xmlWriter, InDesign.CharacterStyle characterStyle, CFont font)
         {
             xmlWriter.WriteStartElement("characters");
             xmlWriter.WriteAttributeString("charStyle", characterStyle.Name);
@@ -33,7 +32,7 @@ namespace Indd2xml_API.Client
         /// <param name="spreadId">Code de la double page.</param>
         /// <param name="textFrameId">Code de la zone de texte.</param>
         /// <param name="page">Numéro de la page.</param>
-        private void AddTable(XmlWriter xmlWriter, Base.Table table, Base.Character character, Base.TextStyleRange style, string storyId, int indexPara, string spreadId, string textFrameId, int page)
+        private void AddTable(XmlWriter xmlWriter, InDesign.Table table, InDesign.Character character, InDesign.TextStyleRange style, string storyId, int indexPara, string spreadId, string textFrameId, int page)
         {
             // Adds half of each side border stroke to the size, since a stroke sits centred on the
             // edge; width 100 with left and right strokes of 2 and 4 gives 103.
